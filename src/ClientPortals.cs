@@ -17,7 +17,6 @@ using Stopwatch = System.Diagnostics.Stopwatch;
 namespace ClientPortals
 {
     public enum ListTab { All, Favorites, Ignored }
-    public enum SortMode { Name, Nearest, Farthest }
     public enum PickerView { Last, List, Map }
 
     public enum LabelColor {

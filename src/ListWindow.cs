@@ -158,7 +158,7 @@ internal static class ListWindow
 
         title = Ui.Title(Ui.Place(Ui.Rect("Title", panel), Side, 16, W - 2 * Side, 46), 36);
         from = Ui.Body(Ui.Place(Ui.Rect("From", panel), Side, 62, W - 2 * Side, 28), 19, Ui.Beige,
-            alignment: TextAlignmentOptions.Center);
+            align: TextAlignmentOptions.Center);
         // The search box filters the list as it is typed in.
         searchField = Ui.InputField(panel);
         if (searchField)
@@ -214,12 +214,12 @@ internal static class ListWindow
         }
 
         empty = Ui.Body(Ui.Stretch(Ui.Rect("Empty", list), Side, Side, Side, Side), 19, Ui.Dim,
-            alignment: TextAlignmentOptions.Center);
+            align: TextAlignmentOptions.Center);
 
         footer = Ui.Fit(Ui.Body(Ui.Place(Ui.Rect("Footer", panel), Side, 608, W - 2 * Side, 48), 16, Ui.Dim,
-            alignment: TextAlignmentOptions.Center), 11);
+            align: TextAlignmentOptions.Center), 11);
         hints = Ui.Body(Ui.Place(Ui.Rect("Hints", panel), Side, 658, W - 2 * Side, Side), 18, Color.white,
-            alignment: TextAlignmentOptions.Center);
+            align: TextAlignmentOptions.Center);
         hints.textWrappingMode = TextWrappingModes.NoWrap;
         Ui.Fit(hints, 12);
 
@@ -292,7 +292,7 @@ internal static class ListWindow
             row.Icon.color = Color.white;
         }
 
-        if (!row.Name) row.Name = Ui.Body(Ui.Rect("name", rt), 19, Color.white, alignment: TextAlignmentOptions.Left);
+        if (!row.Name) row.Name = Ui.Body(Ui.Rect("name", rt), 19, Color.white, align: TextAlignmentOptions.Left);
         RectTransform n = row.Name.rectTransform;
         n.anchorMin = Vector2.zero;
         n.anchorMax = Vector2.one;
@@ -306,7 +306,7 @@ internal static class ListWindow
         d.anchorMin = new Vector2(1, 0); d.anchorMax = new Vector2(1, 1);
         d.pivot = new Vector2(1, 0.5f);
         d.offsetMin = new Vector2(-210, 0); d.offsetMax = new Vector2(-104, 0);
-        row.Distance = Ui.Body(d, 16, Ui.Dim, alignment: TextAlignmentOptions.MidlineRight);
+        row.Distance = Ui.Body(d, 16, Ui.Dim, align: TextAlignmentOptions.MidlineRight);
         row.Distance.textWrappingMode = TextWrappingModes.NoWrap;
 
         RectTransform st = Ui.Rect("star", rt);
@@ -372,7 +372,7 @@ internal static class ListWindow
 
     private static void Refresh()
     {
-        PortalPos position = PortalWorld.PositionOf(source);
+        Vector3 position = PortalWorld.PositionOf(source);
         // hidden receives how many destinations the filter left out; the footer and the empty text
         // report it.
         rows = PortalWorld.DestinationsFrom(position, tab, search, out hidden);
