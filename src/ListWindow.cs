@@ -731,8 +731,8 @@ internal static class ListWindow
         mapButton.gameObject.SetActive(MapAvailable);
         string map = pad ? Pad.Glyph("JoyMap") + " " + Texts.T("map_view") : Texts.T("map_view") + " (Tab)";
         string close = pad ? Pad.Glyph("JoyButtonB") + " " + Texts.T("close") : Texts.T("close") + " (Esc)";
-        Ui.SetLabel(mapButton, map, map);
-        Ui.SetLabel(closeButton, close, close);
+        Ui.SetLabel(mapButton, map, new[] { map });
+        Ui.SetLabel(closeButton, close, new[] { close });
 
         string known = Texts.T("known", a.KnownCount.ToString());
         if (hidden > 0) known += "   ·   " + Texts.T("hidden", hidden.ToString());

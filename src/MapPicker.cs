@@ -595,7 +595,7 @@ namespace ClientPortals
                 : Pad.Hint(Texts.T("click"), Texts.T("travel")) + "    " + Pad.Hint(Texts.T("right_click"), Texts.T("favorite")) + "    " + Pad.Hint(Texts.T("middle_click"), Texts.T("ignore")) + "    " + Pad.Hint("Esc", Texts.T("cancel"));
             //  The list button names the key that goes back to the list.
             string backToListAs = pad ? Pad.Glyph("JoyMap") + " " + Texts.T("list_view") : Texts.T("list_view") + " (Tab)";
-            Ui.SetLabel(listButton, backToListAs, backToListAs);
+            Ui.SetLabel(listButton, backToListAs, new[] { backToListAs });
             RectTransform listRt = (RectTransform)listButton.transform;
             float wantedListX = searchField ? ListX : ListXWithoutSearch;
             if (!Mathf.Approximately(listRt.anchoredPosition.x, wantedListX))

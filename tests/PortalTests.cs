@@ -78,17 +78,21 @@ public class PortalTests : WorldTest
     public void HoldingTheTravelKeyHoldsBackTheGame()
     {
         var portal = AtMeadow();
+        Mod.Set("Portal.View", "List");
         var controller = World.Player.GetComponent<PlayerController>();
         Input.Hold(KeyCode.Q);
         World.Frames(1);
+        Assert.True(ListWindow.IsOpen);
+        ListWindow.Close();
+        World.Frames(3);
+
+        // Still held over the portal, with no picker open: only looking goes on, and the game's use is skipped.
         Assert.False(controller.TakeInput(false));
         Assert.True(controller.TakeInput(true));
         Assert.False(World.Player.m_autoRun);
-        Assert.False(TextInput.IsVisible() && !ListWindow.IsOpen);
-        ListWindow.Close();
-        World.Frames(3);
         Assert.True(portal.Interact(World.Player, false, false));
         Assert.False(TextInput.instance.m_panel.activeSelf);
+
         Input.Hold();
         World.Frames(1);
         Assert.True(controller.TakeInput(false));

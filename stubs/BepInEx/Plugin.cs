@@ -64,7 +64,7 @@ namespace BepInEx.Bootstrap
             if (!manager)
             {
                 manager = new GameObject("BepInEx_Manager");
-                Object.DontDestroyOnLoad(manager);
+                UnityEngine.Object.DontDestroyOnLoad(manager);
             }
             var plugin = (BaseUnityPlugin)manager.AddComponent(type);
             Register(metadata, plugin);

@@ -9,6 +9,7 @@ public static class ZInput
     private static readonly Dictionary<string, KeyCode> buttons = new Dictionary<string, KeyCode>
     {
         ["Map"] = KeyCode.M, ["Use"] = KeyCode.E, ["Inventory"] = KeyCode.Tab, ["AltPlace"] = KeyCode.LeftShift,
+        ["AutoRun"] = KeyCode.Q,
         ["JoyUse"] = KeyCode.JoystickButton0, ["JoyMap"] = KeyCode.JoystickButton6,
     };
 

@@ -58,6 +58,10 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keepOnLoad = true;
         }
 
+        // The live objects of a type, components only on active objects.
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Live.OfType<T>().Where(o => !(o is Component c) || c.gameObject.activeInHierarchy).ToArray();
+
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -68,8 +72,6 @@ namespace UnityEngine
             GameObject.Sync(copy);
             return (T)map[original];
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, true);
     }
 
     // Instantiate's deep copy: objects, their components field by field, references inside remapped.
@@ -78,18 +80,21 @@ namespace UnityEngine
         public static GameObject Copy(GameObject source, Dictionary<object, object> map)
         {
             var pairs = new List<(Component from, Component to)>();
+            // The copies stay inactive until every field is in, so no Awake sees them half made.
             GameObject root = CopyTree(source, map, pairs);
+            foreach (var kv in map)
+                if (kv.Key is GameObject from) ((GameObject)kv.Value).activeSelf = from.activeSelf;
             foreach (var (from, to) in pairs)
                 for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsNotSerialized && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
+                        if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(to, Remap(f.GetValue(from), map));
             return root;
         }
 
         private static GameObject CopyTree(GameObject source, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
             var go = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0])
-            { layer = source.layer, activeSelf = source.activeSelf };
+            { layer = source.layer, activeSelf = false };
             map[source] = go;
             map[source.transform] = go.transform;
             pairs.Add((source.transform, go.transform));
@@ -130,7 +135,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; internal set; } = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)
@@ -181,7 +185,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -226,8 +229,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -253,6 +254,8 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly int startFrame = Time.frameCount;
+        internal Coroutine waitFor;
         internal bool done;
     }
 

@@ -41,8 +41,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
         public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
 
-        public void SetParent(Transform p) => SetParent(p, true);
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentTransform) return;
@@ -79,15 +77,6 @@ namespace UnityEngine
             parentTransform.children.Remove(this);
             parentTransform.children.Add(this);
         }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentTransform is null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(0, this);
-        }
-
-        public int GetSiblingIndex() => parentTransform?.children.IndexOf(this) ?? 0;
 
         public bool IsChildOf(Transform p)
         {
@@ -143,8 +132,7 @@ namespace UnityEngine
         private Vector2 AnchorPoint(RectTransform p)
         {
             Rect pr = p.rect;
-            Vector2 a = Vector2.Lerp(min, max, 0f) + (max - min) * pivotPoint;
-            return pr.min + Vector2.Scale(pr.size, a);
+            return pr.min + Vector2.Scale(pr.size, min + Vector2.Scale(max - min, pivotPoint));
         }
 
         // Size = parent size * (anchorMax - anchorMin) + sizeDelta; the rect is around the pivot.
