@@ -41,23 +41,23 @@ public class PortalTests : WorldTest
         World.Press("Q");
         Assert.True(ListWindow.IsOpen);
         ListWindow.Close();
+        World.Frames(3);
 
         Mod.Set("Portal.View", "Map");
         World.Press("Q");
         Assert.True(MapPicker.IsOpen);
         MapPicker.Close();
 
-        // Last: the view used last, which the map switched to.
+        // Last: the view used last.
         Mod.Set("Portal.View", "Last");
-        Journal.LastViewMap = false;
+        Journal.LastViewMap = true;
         World.Press("Q");
-        Assert.True(ListWindow.IsOpen);
-        ListWindow.Close();
-        World.Frames(3);
+        Assert.True(MapPicker.IsOpen);
+        MapPicker.Close();
 
         World.Pad(true);
         World.Press("JoyLStick");
-        Assert.True(ListWindow.IsOpen);
+        Assert.True(MapPicker.IsOpen);
     }
 
     [Fact]
@@ -106,6 +106,7 @@ public class PortalTests : WorldTest
         AtMeadow();
         World.Enter("Meadow");
         Assert.True(Picker.IsOpen);
+        ListWindow.Close();
 
         World.Portal("Home", 30, 0, 90);
         World.Portal("Home", 400, 0, 90);
