@@ -130,7 +130,7 @@ public class ZDOMan
         if (zdo == null) return;
         zdo.valid = false;
         Server.Remove(zdo);
-        if (ZNetScene.instance) ZNetScene.instance.Sync();
+        if (ZNetScene.instance) ZNetScene.instance.UpdateInstances();
         Connect();
     }
 
@@ -203,10 +203,10 @@ public class ZNetScene : MonoBehaviour
 
     internal GameObject InstanceOf(ZDO zdo) => instances.TryGetValue(zdo, out var go) && go ? go : null;
 
-    private void Update() => Sync();
+    private void Update() => UpdateInstances();
 
     /// <summary>Builds what came into range, removes what left it or is gone, and moves what moved.</summary>
-    internal void Sync()
+    internal void UpdateInstances()
     {
         foreach (var zdo in instances.Keys.ToList())
         {

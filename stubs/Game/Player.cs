@@ -102,6 +102,7 @@ public class Player : Humanoid
         transform.position = m_teleportTargetPos;
         transform.rotation = m_teleportTargetRot;
         m_teleporting = false;
+        m_hovering = null;
         if (Hud.instance) Hud.instance.m_loadingScreen.gameObject.SetActive(false);
     }
 

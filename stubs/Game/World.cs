@@ -52,7 +52,7 @@ public static class World
         Player.m_customData = data;
         body.AddComponent<PlayerController>();
         GameUi.Create();
-        net.AddComponent<ZNetScene>().Sync();
+        net.AddComponent<ZNetScene>().UpdateInstances();
     }
 
     private static ZDO Add(string prefab, float x, float z, float angle = 0f)
@@ -73,14 +73,14 @@ public static class World
     {
         var zdo = Add(Pieces.Portal, x, z, angle);
         zdo.Set(ZDOVars.s_tag, name);
-        Sync();
+        UpdateInstances();
         return zdo;
     }
 
     public static ZDO Table(float x, float z)
     {
         var zdo = Add(Pieces.Table, x, z);
-        Sync();
+        UpdateInstances();
         return zdo;
     }
 
@@ -89,7 +89,7 @@ public static class World
     {
         var zdo = Add(Pieces.Ward, x, z);
         zdo.Set(Pieces.Radius, radius);
-        Sync();
+        UpdateInstances();
         return zdo;
     }
 
@@ -118,14 +118,15 @@ public static class World
         var zdo = Find(name);
         if (zdo == null) return false;
         zdo.position = new Vector3(x, 0f, z);
-        Sync();
+        UpdateInstances();
         return true;
     }
 
     public static void Goto(float x, float z)
     {
         Player.transform.position = new Vector3(x, 0f, z);
-        Sync();
+        Player.m_hovering = null;
+        UpdateInstances();
     }
 
     /// <summary>The crosshair rests on a portal (by name), the nearest table, or nothing.</summary>
@@ -222,9 +223,9 @@ public static class World
 
     public static void Wait(float seconds) => Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime)));
 
-    private static void Sync()
+    private static void UpdateInstances()
     {
-        if (ZNetScene.instance) ZNetScene.instance.Sync();
+        if (ZNetScene.instance) ZNetScene.instance.UpdateInstances();
     }
 
     private static readonly Regex Tags = new Regex("<[^>]*>");
