@@ -74,7 +74,10 @@ namespace TMPro
         }
         public void SetTextWithoutNotify(string input) => value = input ?? "";
 
-        public int stringPosition { get; set; }
+        // The whole text is selected on focus (onFocusSelectAll) until the caret is set or a key replaces it.
+        private bool allSelected;
+        private int caret;
+        public int stringPosition { get => caret; set { caret = value; allSelected = false; } }
         public Graphic placeholder { get; set; }
         public TMP_Text textComponent { get; set; }
         public RectTransform textViewport { get; set; }
@@ -93,6 +96,7 @@ namespace TMPro
         {
             focused = this;
             stringPosition = value.Length;
+            allSelected = onFocusSelectAll && value.Length > 0;
         }
 
         public void DeactivateInputField()
@@ -102,7 +106,9 @@ namespace TMPro
 
         internal void Type(char c)
         {
-            if (char.IsControl(c) || characterLimit > 0 && value.Length >= characterLimit) return;
+            if (char.IsControl(c)) return;
+            if (allSelected) SetTextWithoutNotify("");
+            if (characterLimit > 0 && value.Length >= characterLimit) return;
             text = value + c;
             stringPosition = value.Length;
         }
@@ -110,7 +116,7 @@ namespace TMPro
         internal void Backspace()
         {
             if (value.Length == 0) return;
-            text = value.Substring(0, value.Length - 1);
+            text = allSelected ? "" : value.Substring(0, value.Length - 1);
             stringPosition = value.Length;
         }
 
