@@ -103,8 +103,6 @@ namespace BepInEx.Configuration
     {
         private T value;
 
-        public event EventHandler SettingChanged;
-
         internal ConfigEntry(ConfigDefinition definition, T defaultValue, ConfigDescription description)
             : base(definition, defaultValue, description)
         {
@@ -117,9 +115,7 @@ namespace BepInEx.Configuration
             set
             {
                 object boxed = value;
-                if (!Accept(ref boxed) || Equals(this.value, boxed)) return;
-                this.value = (T)boxed;
-                SettingChanged?.Invoke(this, EventArgs.Empty);
+                if (Accept(ref boxed)) this.value = (T)boxed;
             }
         }
 
