@@ -50,6 +50,7 @@ static class Program
             case "ward": World.Ward(Number(w[1]), Number(w[2]), Number(w[3])); break;
             case "destroy": done = World.Destroy(w[1]); break;
             case "move": done = World.Move(w[1], Number(w[2]), Number(w[3])); break;
+            case "join": World.Join(w.Length < 2 || w[1] != "new"); break;
             case "goto": World.Goto(Number(w[1]), Number(w[2])); break;
             case "look": done = World.Look(w[1]); break;
             case "use": World.Use(w.Length > 1 && w[1] == "alt"); break;
