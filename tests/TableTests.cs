@@ -50,8 +50,7 @@ public class TableTests : WorldTest
         World.Use();
         World.Use();
         Assert.Equal(new[] { "Meadow", "Swamp" }, Known());
-        Assert.Equal("Portals learned from the table: 2", Messages.Last());
-        Assert.Single(Messages, m => m.StartsWith("Portals learned"));
+        Assert.Single(Messages, "Portals learned from the table: 2");
 
         // Meadow goes while the first character is away; the second sees it go and records that.
         World.Goto(0, 0);
@@ -59,6 +58,7 @@ public class TableTests : WorldTest
         World.Destroy("Meadow");
         ToTable();
         World.Write();
+        // The first character comes back with its saved data and reads Meadow as removed.
         World.Join(false);
         World.Player.m_customData = first;
         ToTable();
