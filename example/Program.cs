@@ -68,6 +68,11 @@ static class Program
                 break;
             case "pad": World.Pad(On(1)); break;
             case "carry": World.Carry(On(1)); break;
+            case "global":
+                var key = (GlobalKeys)Enum.Parse(typeof(GlobalKeys), w[1], true);
+                if (On(2)) ZoneSystem.instance.SetGlobalKey(key); else ZoneSystem.instance.RemoveGlobalKey(key);
+                break;
+            case "boss": RandEventSystem.instance.m_bossEvent = w[1] == "none" ? null : w[1]; break;
             case "wait": World.Wait(Number(w[1])); return true;
             case "show": System.Console.WriteLine(World.Show()); return true;
             default: return false;
