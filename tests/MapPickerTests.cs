@@ -97,10 +97,10 @@ public class MapPickerTests : WorldTest
         World.Goto(0, 0);
         World.Look("Meadow");
         Key("Q");
-        World.Type("a");
+        World.Type("l");
         Key("Return");
         Assert.True(ListWindow.IsOpen);
-        Assert.Contains("All (3)", World.Show());
+        Assert.Contains("Mistlands / 8.5 km / Plains / 2.5 km / Known", World.Show());
     }
 
     [Fact]
