@@ -63,7 +63,7 @@ public class TextInput : MonoBehaviour
         return limit > 0 && text.Length > limit ? text.Substring(0, limit) : text;
     }
 
-    // The box: a panel (hidden) with the topic and the field, which has a text area and a placeholder.
+    // The box: a panel (hidden) with the topic and the field, which has a text area with a placeholder and the text.
     internal static void Create(Transform gui)
     {
         TextInput box = GameUi.Rect("TextInput", gui, 1920f, 1080f).gameObject.AddComponent<TextInput>();
@@ -73,6 +73,7 @@ public class TextInput : MonoBehaviour
         box.m_inputField = field.gameObject.AddComponent<GuiInputField>();
         box.m_inputField.textViewport = GameUi.Rect("Text Area", field, 540f, 40f);
         box.m_inputField.placeholder = GameUi.Text("Placeholder", box.m_inputField.textViewport, 540f, 40f, "");
+        box.m_inputField.textComponent = GameUi.Text("Text", box.m_inputField.textViewport, 540f, 40f, "");
         box.m_panel.SetActive(false);
     }
 }

@@ -246,7 +246,7 @@ public static class World
         var box = TextInput.instance;
         var canvas = InventoryGui.instance.GetComponentInParent<Canvas>().rootCanvas;
         var texts = canvas.GetComponentsInChildren<TMP_Text>(false)
-            .Where(t => !t.transform.IsChildOf(box.m_panel.transform))
+            .Where(t => t.enabled && !t.transform.IsChildOf(box.m_panel.transform))
             .Select(t => Plain(t.text)).Where(t => t.Length > 0).ToList();
         if (texts.Count > 0) lines.Add("Screen: " + string.Join(" / ", texts));
         if (box.m_panel.activeSelf) lines.Add($"Text box: {Plain(box.m_topic.text)}: {box.m_inputField.text}");

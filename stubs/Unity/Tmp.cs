@@ -70,9 +70,15 @@ namespace TMPro
         public string text
         {
             get => value;
-            set { if (this.value == (value ?? "")) return; this.value = value ?? ""; onValueChanged.Invoke(this.value); }
+            set { if (this.value == (value ?? "")) return; SetTextWithoutNotify(value); onValueChanged.Invoke(this.value); }
         }
-        public void SetTextWithoutNotify(string input) => value = input ?? "";
+        // The text component shows the text; the placeholder only while there is none.
+        public void SetTextWithoutNotify(string input)
+        {
+            value = input ?? "";
+            if (textComponent) textComponent.text = value;
+            if (placeholder) placeholder.enabled = value.Length == 0;
+        }
 
         public int stringPosition { get; set; }
         public Graphic placeholder { get; set; }
