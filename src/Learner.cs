@@ -46,19 +46,19 @@ namespace ClientPortals
                 else if (close && Plugin.Nearby.Value) Journal.Learn(zdo, true);
                 else Journal.Refresh(zdo);   // re-record a known portal's current name
                 // The other end of a connected pair is learned too.
-                if (close && Plugin.TagPairs.Value) LearnPair(zdo);
+                if (close && Plugin.TagPairs.Value) LearnPair(zdo, !host);
             }
 
             if (Plugin.ForgetMissing.Value) CheckMissing(atlas, here, near);
         }
 
         /// <summary>Learn the far end of a connected portal, asking for it when it is not loaded.</summary>
-        static void LearnPair(ZDO portal)
+        static void LearnPair(ZDO portal, bool announce)
         {
             var pair = portal.GetConnectionZDOID(ZDOExtraData.ConnectionType.Portal);
             if (pair.IsNone()) return;
             var far = ZDOMan.instance.GetZDO(pair);
-            if (far != null) { Journal.Learn(far, true); return; }
+            if (far != null) { Journal.Learn(far, announce); return; }
             // Ask at most once per interval.
             if (!pairRequested.TryGetValue(pair, out float at) || Time.time - at > PairRequestInterval)
             { pairRequested[pair] = Time.time; ZDOMan.instance.RequestZDO(pair); }

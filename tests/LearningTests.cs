@@ -15,15 +15,13 @@ public class LearningTests : WorldTest
         var near = World.Portal("Meadow", 10, 0);
         World.Portal("Swamp", 50, 0);
         World.Portal("Home", 5, 5);
-        World.Portal("Home", 900, 0);
-        Wait(1.2f);
-        Assert.Equal(new[] { "Home", "Meadow" }, Known());
-        Assert.Contains("New portal: Meadow", Messages);
+        var far = World.Portal("Home", 900, 0);
+        Assert.Null(ZDOMan.instance.GetZDO(far.m_uid));
 
-        // The far end was asked for; it is learned once it has arrived.
-        Wait(1.2f);
+        // The far end isn't loaded: it is asked for, and learned once it has arrived.
+        Wait(2.4f);
         Assert.Equal(new[] { "Home", "Home", "Meadow" }, Known());
-        Assert.Contains(Journal.Current.Known, e => e.Position.x == 900);
+        Assert.Contains("New portal: Meadow", Messages);
 
         near.Set(ZDOVars.s_tag, "Plains");
         Wait(1.2f);
@@ -36,8 +34,10 @@ public class LearningTests : WorldTest
         World.Hosting = true;
         World.Portal("Meadow", 10, 0);
         World.Portal("Swamp", 80, 0);
-        Wait(1.2f);
-        Assert.Equal(new[] { "Meadow", "Swamp" }, Known());
+        World.Portal("Home", 5, 5);
+        World.Portal("Home", 900, 0);
+        Wait(2.4f);
+        Assert.Equal(new[] { "Home", "Home", "Meadow", "Swamp" }, Known());
         Assert.Empty(Messages);
     }
 
