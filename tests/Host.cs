@@ -53,6 +53,8 @@ public abstract class WorldTest
     {
         foreach (var entry in Mod.Plugin.Config.Entries) entry.BoxedValue = entry.DefaultValue;
         Input.Hold();
+        Input.SetMousePosition(Vector3.zero);
+        Game.m_noMap = false;
         World.Pad(false);
         World.Start(hosting);
         MessageHud.Shown.Clear();

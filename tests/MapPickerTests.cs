@@ -39,7 +39,6 @@ public class MapPickerTests : WorldTest
         }
         World.Look("Meadow");
         Mod.Set("Portal.View", "Map");
-        Input.SetMousePosition(Vector3.zero);
         Key("Q");
     }
 
