@@ -532,7 +532,8 @@ internal static class ListWindow
     /// <summary>Every frame of the open window runs here.</summary>
     public static void Update()
     {
-        if (!source) return;
+        // A destroyed portal still counts as set here, so that the window closes below.
+        if (source is null) return;
         Player player = Player.m_localPlayer;
         // The window closes on death, on teleport, when the portal's network object is gone, or
         // more than 6 m away.

@@ -118,7 +118,8 @@ namespace ClientPortals
 
         public static void Close()
         {
-            if (!IsOpen) return;
+            // A portal destroyed while picking still closes the picker.
+            if (source is null) return;
             // source is cleared first, so IsOpen is false for the rest of the closing.
             source = null;
             focusSearchWhenFree = false;
@@ -359,7 +360,7 @@ namespace ClientPortals
 
         public static void Update()
         {
-            if (!IsOpen) return;
+            if (source is null) return;
             Player player = Player.m_localPlayer;
             Minimap map = Minimap.instance;
 

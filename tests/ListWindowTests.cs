@@ -35,6 +35,25 @@ public class ListWindowTests : WorldTest
     }
 
     [Fact]
+    public void ThePickersCloseWhenTheirPortalIsDestroyed()
+    {
+        Build();
+        Open();
+        World.Destroy("Meadow");
+        World.Frames(1);
+        Assert.Equal("", Screen);
+
+        World.Portal("Meadow", 0, 3);
+        Mod.Set("Portal.View", "Map");
+        World.Look("Meadow");
+        World.Press("Q");
+        World.Destroy("Meadow");
+        World.Frames(1);
+        Assert.Equal("", Screen);
+        Assert.False(Minimap.IsOpen());
+    }
+
+    [Fact]
     public void TheListShowsTheOtherKnownPortalsByName()
     {
         World.Portal("Meadow", 0, 3);
