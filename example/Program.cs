@@ -58,7 +58,10 @@ static class Program
             case "enter": done = World.Enter(w[1]); break;
             case "key": World.Press(w.Skip(1).ToArray()); break;
             case "type": World.Type(line.Substring(line.IndexOf("type", StringComparison.Ordinal) + 5)); break;
-            case "click": done = World.Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); break;
+            case "click":
+                done = World.Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1,
+                    w.Length > 3 ? Array.IndexOf(new[] { "left", "right", "middle" }, w[3]) : 0);
+                break;
             case "point": done = World.Point(w[1]); break;
             case "mouse": World.Mouse(Array.IndexOf(new[] { "left", "right", "middle" }, w[1])); break;
             case "set":
@@ -67,6 +70,7 @@ static class Program
                 entry.SetSerializedValue(string.Join(" ", w.Skip(2)));
                 System.Console.WriteLine($"{w[1]} = {entry.GetSerializedValue()}");
                 break;
+            case "wheel": Input.SetScroll(Number(w[1])); break;
             case "pad": World.Pad(On(1)); break;
             case "carry": World.Carry(On(1)); break;
             case "global":

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ClientPortals;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Portals.Tests;
@@ -144,10 +143,8 @@ public class ListWindowTests : WorldTest
         World.Press("LeftArrow");
         World.Press("Delete");
         Assert.Contains("Ёлка is ignored. It is on the Ignored tab.", Messages);
-        // A middle click on the unnamed row, as the event system gives it.
-        var row = Object.FindObjectsOfType<RowHover>().Single(r => r.Index == 2);
-        row.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Middle });
-        World.Frames(1);
+        // A middle click on the unnamed (third) row.
+        World.Click("Portal", 3, 2);
         Assert.Contains("Unnamed portals are ignored. They are on the Ignored tab.", Messages);
         Assert.Contains("All (2) / Favorites (0) / Ignored (3) / BlackForest / 72 m / Swamp / 15 m /", Screen);
     }

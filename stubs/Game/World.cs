@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class World
@@ -187,15 +188,16 @@ public static class World
         Frames(1);
     }
 
-    /// <summary>Clicks the Nth (from 1) active button or toggle of that name.</summary>
-    public static bool Click(string name, int n = 1)
+    /// <summary>Clicks the Nth (from 1) active button or toggle of that name with a mouse button (0 left, 1 right,
+    /// 2 middle): every pointer-click handler on it hears the click, as the event system would send it.</summary>
+    public static bool Click(string name, int n = 1, int button = 0)
     {
         var control = Resources.FindObjectsOfTypeAll<Selectable>()
             .Where(s => s && s.name == name && s.gameObject.activeInHierarchy && (s is Button || s is Toggle))
             .Skip(n - 1).FirstOrDefault();
         if (!control || !control.interactable) return false;
-        if (control is Button button) button.onClick.Invoke();
-        else if (control is Toggle toggle) toggle.isOn = !toggle.isOn;
+        var click = new PointerEventData(EventSystem.current) { button = (PointerEventData.InputButton)button };
+        foreach (var handler in control.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(click);
         Frames(1);
         return true;
     }
@@ -228,6 +230,17 @@ public static class World
         if (ZNetScene.instance) ZNetScene.instance.UpdateInstances();
     }
 
+    /// <summary>Outside the area of a mask above it, such as a list row scrolled out of view.</summary>
+    private static bool Clipped(RectTransform rt) => rt.GetComponentsInParent<RectMask2D>()
+        .Any(mask => !Area((RectTransform)mask.transform).Contains(Area(rt).center));
+
+    private static Rect Area(RectTransform rt)
+    {
+        var corners = new Vector3[4];
+        rt.GetWorldCorners(corners);
+        return Rect.MinMaxRect(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
+    }
+
     private static readonly Regex Tags = new Regex("<[^>]*>");
 
     private static string Plain(string text) => Tags.Replace(text ?? "", "").Replace("\n", " | ").Trim();
@@ -246,7 +259,7 @@ public static class World
         var box = TextInput.instance;
         var canvas = InventoryGui.instance.GetComponentInParent<Canvas>().rootCanvas;
         var texts = canvas.GetComponentsInChildren<TMP_Text>(false)
-            .Where(t => t.enabled && !t.transform.IsChildOf(box.m_panel.transform))
+            .Where(t => t.enabled && !t.transform.IsChildOf(box.m_panel.transform) && !Clipped(t.rectTransform))
             .Select(t => Plain(t.text)).Where(t => t.Length > 0).ToList();
         if (texts.Count > 0) lines.Add("Screen: " + string.Join(" / ", texts));
         if (box.m_panel.activeSelf) lines.Add($"Text box: {Plain(box.m_topic.text)}: {box.m_inputField.text}");

@@ -185,6 +185,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -209,6 +210,14 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponentsInParent<T>()
+        {
+            var found = new List<T>();
+            for (Transform t = transform; t; t = t.parent)
+                if (t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.components.OfType<T>());
+            return found.ToArray();
+        }
+
         internal void DestroyTree()
         {
             if (destroyed) return;
@@ -229,9 +238,11 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+        public T[] GetComponentsInParent<T>() => gameObject.GetComponentsInParent<T>();
 
         internal virtual void Kill()
         {
