@@ -253,7 +253,8 @@ public static class World
         var hover = Player.m_hovering;
         var hoverable = hover ? hover.GetComponentInParent<Hoverable>() : null;
         var table = hover ? hover.GetComponentInParent<MapTable>() : null;
-        if (hoverable != null) lines.Add("Hover: " + Plain(hoverable.GetHoverText()));
+        var lit = hover ? hover.GetComponentInParent<TeleportWorld>() : null;
+        if (hoverable != null) lines.Add("Hover: " + Plain(hoverable.GetHoverText()) + (lit && lit.m_target_found.activeSelf ? " (lit)" : ""));
         else if (table) lines.Add("Hover: " + Plain(table.GetReadHoverText()) + " | " + Plain(table.GetWriteHoverText()));
 
         var box = TextInput.instance;
