@@ -57,6 +57,7 @@ static class Program
             case "write": World.Write(); break;
             case "enter": done = World.Enter(w[1]); break;
             case "key": World.Press(w.Skip(1).ToArray()); break;
+            case "hold": World.Hold(Number(w[1]), w.Skip(2).ToArray()); break;
             case "type": World.Type(line.Substring(line.IndexOf("type", StringComparison.Ordinal) + 5)); break;
             case "click":
                 done = World.Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1,

@@ -370,6 +370,7 @@ namespace ClientPortals
                 // set the mode again; source is copied first so the list can still reopen on it.
                 TeleportWorld heading = source;
                 source = null;
+                ListenToTyping(false);
                 Show(false);
                 SetAsideMapControls(map, false);
                 HidePins(map, false);
@@ -417,8 +418,8 @@ namespace ClientPortals
             {
                 // Proportional to the zoom, so holding the button scales it steadily at about
                 // double per second whatever the level.
-                if (ZInput.GetButton("JoyMapZoomIn")) map.LargeZoom += map.LargeZoom * Time.deltaTime * 2f;
-                if (ZInput.GetButton("JoyMapZoomOut")) map.LargeZoom -= map.LargeZoom * Time.deltaTime * 2f;
+                if (ZInput.GetButton("JoyMapZoomIn")) map.LargeZoom -= map.LargeZoom * Time.deltaTime * 2f;
+                if (ZInput.GetButton("JoyMapZoomOut")) map.LargeZoom += map.LargeZoom * Time.deltaTime * 2f;
             }
             if (BlocksInput)
             {
@@ -882,10 +883,9 @@ namespace ClientPortals
             if (list.Count == 0) return;
             // The cycle order is by 3D distance from the player, nearest first.
             list.Sort((a, b) => Vector3.Distance(player.transform.position, a.Position).CompareTo(Vector3.Distance(player.transform.position, b.Position)));
-            // Keeps the index in range for either step direction. With 5 matches, -1 plus -1 gives
-            // (-2 % 5 + 5) % 5 = 3, and -1 plus +1 gives 0, so the first press lands on the
-            // nearest match either way.
-            cycleIndex = ((cycleIndex + step) % list.Count + list.Count) % list.Count;
+            // Keeps the index in range for either step direction. The first press, with the index
+            // still at -1, lands on the nearest match either way.
+            cycleIndex = cycleIndex < 0 ? 0 : ((cycleIndex + step) % list.Count + list.Count) % list.Count;
             Vector3 offset = list[cycleIndex].Position - player.transform.position;
             offset.y = 0f;
             map.m_mapOffset = offset;

@@ -145,6 +145,9 @@ public class MapPickerTests : WorldTest
         World.Look("Meadow");
         World.Pad(true);
         Key("JoyLStick");
+        float zoom = Map.LargeZoom;
+        World.Hold(0.5f, "JoyMapZoomIn");
+        Assert.True(Map.LargeZoom < zoom);
         Key("JoyRBumper");
         Assert.Contains("Swamp  150 m", World.Show());
         Key("JoyRBumper");

@@ -182,6 +182,15 @@ public static class World
         Frames(1);
     }
 
+    /// <summary>Holds the keys down together for that many seconds, then lets them go.</summary>
+    public static void Hold(float seconds, params string[] keys)
+    {
+        Input.Hold(keys.Select(Key).ToArray());
+        Wait(seconds);
+        Input.Hold();
+        Frames(1);
+    }
+
     public static void Type(string text)
     {
         Input.Type(text);
