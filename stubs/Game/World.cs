@@ -174,13 +174,7 @@ public static class World
         Enum.TryParse(name, true, out KeyCode key) ? key : ZInput.ButtonKey(name);
 
     /// <summary>Presses the keys together for one frame, then lets them go.</summary>
-    public static void Press(params string[] keys)
-    {
-        Input.Hold(keys.Select(Key).ToArray());
-        Frames(1);
-        Input.Hold();
-        Frames(1);
-    }
+    public static void Press(params string[] keys) => Hold(FrameTime, keys);
 
     /// <summary>Holds the keys down together for that many seconds, then lets them go.</summary>
     public static void Hold(float seconds, params string[] keys)
