@@ -1,18 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
-using System.Reflection.Emit;
-using System.Runtime.CompilerServices;
-using BepInEx;
-using HarmonyLib;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TMPro;
-using ObjectId = System.Int64;
-using Debug = System.Diagnostics.Debug;
-using Stopwatch = System.Diagnostics.Stopwatch;
 
 namespace ClientPortals
 {

@@ -119,8 +119,3 @@ namespace UnityEngine
             Application.Raise($"{exception.GetType().Name}: {exception.Message}", exception.StackTrace ?? "", LogType.Exception);
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager { }
-}
