@@ -72,13 +72,13 @@ internal static class ListWindow
     /// IsOpen stays true while a rename is running, even though root is then inactive. Update keeps
     /// ticking and input stays blocked until the list returns.
     /// </summary>
-    public static bool IsOpen => (bool)source && root && (root.activeSelf || renaming);
+    public static bool IsOpen => source && root && (root.activeSelf || renaming);
     /// Also true for two frames after the list closes, so the key that closed it does not
     /// reach the game.
     public static bool BlocksInput => IsOpen
         || Time.frameCount - closedFrame <= 2;
     /// Which of the two is taking keys: the box only while it is taking them.
-    private static bool SearchFocused => (bool)searchField && searchField.isFocused;
+    private static bool SearchFocused => searchField && searchField.isFocused;
 
     ////// open and close ////////
 
@@ -582,7 +582,7 @@ internal static class ListWindow
         }
 
         bool searching = SearchFocused;
-        if (caretToEnd > 0 & searching)
+        if (caretToEnd > 0 && searching)
         {
             caretToEnd--;
             // The caret is forced to the end while caretToEnd counts down, because the field

@@ -107,7 +107,7 @@ namespace ClientPortals
                 // itself contains "$2" is then replaced by the second word. For example, T("from",
                 // "Oak") in French gives "Depuis : Oak", and T("known", "12") in English gives
                 // "Known portals: 12".
-                text = text.Replace("$" + (i + 1).ToString(), words[i]);
+                text = text.Replace("$" + (i + 1), words[i]);
             }
             // The text is returned after every given word has been put in its place.
             return text;

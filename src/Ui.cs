@@ -333,7 +333,7 @@ internal static class Ui
 	// A copy of the game's craft button, or a plain sliced button when there is none.
 	public static Button Button(Transform parent, string name, System.Action onClick)
 	{
-		Button? source = InventoryGui.instance ? InventoryGui.instance.m_craftButton : (Button?)null;
+		Button? source = InventoryGui.instance ? InventoryGui.instance.m_craftButton : null;
 		Button button;
 		if (source)
 		{
@@ -356,7 +356,7 @@ internal static class Ui
 	// A copy of the game's craft tab, or a button when there is none.
 	public static Button Tab(Transform parent, string name, System.Action onClick)
 	{
-		Button? source = InventoryGui.instance ? InventoryGui.instance.m_tabCraft : (Button?)null;
+		Button? source = InventoryGui.instance ? InventoryGui.instance.m_tabCraft : null;
 		if (!source)
 		{
 			return Button(parent, name, onClick);
@@ -476,7 +476,7 @@ internal static class Ui
 	// A copy of the recipe list's scrollbar.
 	public static Scrollbar? Scrollbar(Transform parent)
 	{
-		Scrollbar? source = InventoryGui.instance ? InventoryGui.instance.m_recipeListScroll : (Scrollbar?)null;
+		Scrollbar? source = InventoryGui.instance ? InventoryGui.instance.m_recipeListScroll : null;
 		if (!source)
 		{
 			return null;
@@ -492,7 +492,7 @@ internal static class Ui
 	public static GUIFramework.GuiInputField? InputField(Transform parent)
 	{
 		GUIFramework.GuiInputField? source = TextInput.instance
-			? TextInput.instance.m_inputField : (GUIFramework.GuiInputField?)null;
+			? TextInput.instance.m_inputField : null;
 		if (!source)
 		{
 			return null;
