@@ -200,10 +200,10 @@ namespace ClientPortals
             bar.sizeDelta = new Vector2(BarWidth, BarHeight);
             Ui.Panel(bar, true);
 
-            hintText = Ui.Body(Ui.Place(Ui.Rect("Hint", bar), 24f, 10f, BarWidth - 48f, 40f), 22f, Ui.Orange, TextAlignmentOptions.MidlineLeft);
+            hintText = Ui.Body(Ui.Place(Ui.Rect("Hint", bar), BarSide, 10f, BarWidth - 2 * BarSide, 40f), 22f, Ui.Orange, TextAlignmentOptions.MidlineLeft);
             hintText.textWrappingMode = TextWrappingModes.NoWrap;
             Ui.Fit(hintText, 14f);
-            keysText = Ui.Body(Ui.Place(Ui.Rect("Keys", bar), 24f, 107f, BarWidth - 48f, 36f), 18f, Color.white, TextAlignmentOptions.Center);
+            keysText = Ui.Body(Ui.Place(Ui.Rect("Keys", bar), BarSide, 107f, BarWidth - 2 * BarSide, 36f), 18f, Color.white, TextAlignmentOptions.Center);
             keysText.textWrappingMode = TextWrappingModes.NoWrap;
             Ui.Fit(keysText, 12f);
 
@@ -213,7 +213,7 @@ namespace ClientPortals
             searchField = Ui.InputField(bar);
             if (searchField)
             {
-                Ui.Place((RectTransform)searchField.transform, 24f, 58f, 686f, 44f);
+                Ui.Place((RectTransform)searchField.transform, BarSide, 58f, 686f, 44f);
                 searchField.onValueChanged.AddListener(OnSearch);
             }
 
@@ -328,7 +328,7 @@ namespace ClientPortals
             Toggle[] toggles = { onlyPortalsToggle, namesToggle };
             string[] shown = { showOnly, showNames };
             string[] widest = { keyOnly, keyNames };
-            float right = BarWidth - 24f;
+            float right = BarWidth - BarSide;
             // From right to left, starting with the names toggle at the bar's right edge, each
             // toggle moving `right` further left.
             for (int i = 1; i >= 0; i--)
@@ -347,8 +347,8 @@ namespace ClientPortals
             //  The hint takes what is left of the first row, but never less than 100.
             RectTransform htrt = hintText.rectTransform;
             // TogglesApart is added back because the loop took one gap too many after the last
-            // toggle; 24 is the hint's left inset and 24 a margin.
-            htrt.sizeDelta = new Vector2(Mathf.Max(100f, right + TogglesApart - 24f - 24f), htrt.sizeDelta.y);
+            // toggle; BarSide is the hint's left inset and 24 a margin.
+            htrt.sizeDelta = new Vector2(Mathf.Max(100f, right + TogglesApart - BarSide - 24f), htrt.sizeDelta.y);
         }
 
         //  Half a toggle's width, and half of its box's or its own, whichever is wider.
@@ -831,9 +831,9 @@ namespace ClientPortals
             //  60 world units each way for the pins and their names, and never fewer than
             //  1000 of them from bottom to top.
             map.LargeZoom = ZoomOf(map, Mathf.Max(
-                (high.x - low.x + 2 * 60f) / free.width,
-                (high.z - low.z + 2 * 60f) / free.height,
-                500f * 2f / free.height));
+                (high.x - low.x + 2 * Padding) / free.width,
+                (high.z - low.z + 2 * Padding) / free.height,
+                MinSearchHalf * 2f / free.height));
             // The free area is not centred on the map image, so the offset moves the matches'
             // centre onto the free area's centre rather than onto the image's.
             Vector2 shift = (free.center - map.m_mapImageLarge.rectTransform.rect.center) * PerUnit(map);

@@ -150,8 +150,8 @@ internal static class PortalWorld
 		foreach (var entry in atlas.Known)
 		{
 			var d = Vector3.Distance(from, entry.Position);
-			// Anything within 1.5 units is taken to be this same portal and skipped.
-			if (d < 1.5f) continue;
+			// Anything within SamePortal is taken to be this same portal and skipped.
+			if (d < Destinations.SamePortal) continue;
 			// This mirrors the nearby filter in the full list, so the light and walk-in agree with
 			// what the list would show.
 			if (hideNearby && d < hideNear) continue;
