@@ -169,13 +169,13 @@ internal static class ListWindow
 
         // A third of the width for each tab, after two 6-unit gaps. With W = 620: (620 − 60 − 12)
         // / 3 ≈ 182.7.
-        float half = (W - 2 * Side - 12) / 3;
+        float tabWidth = (W - 2 * Side - 12) / 3;
         tabAll = Ui.Tab(panel, "All", () => SetTab(ListTab.All));
-        Ui.Place((RectTransform)tabAll.transform, Side, 148, half, 42);
+        Ui.Place((RectTransform)tabAll.transform, Side, 148, tabWidth, 42);
         tabFavorites = Ui.Tab(panel, "Favorites", () => SetTab(ListTab.Favorites));
-        Ui.Place((RectTransform)tabFavorites.transform, Side + half + 6, 148, half, 42);
+        Ui.Place((RectTransform)tabFavorites.transform, Side + tabWidth + 6, 148, tabWidth, 42);
         tabIgnored = Ui.Tab(panel, "Ignored", () => SetTab(ListTab.Ignored));
-        Ui.Place((RectTransform)tabIgnored.transform, Side + 2 * (half + 6), 148, half, 42);
+        Ui.Place((RectTransform)tabIgnored.transform, Side + 2 * (tabWidth + 6), 148, tabWidth, 42);
 
         RectTransform list = Ui.Place(Ui.Rect("List", panel), Side, ListTop, W - 2 * Side, ListHeight);
         Ui.Inset(list);
@@ -259,9 +259,9 @@ internal static class ListWindow
             row.Name = row.Go.transform.Find("name")?.GetComponent<TMP_Text>();
             row.Selected = row.Go.transform.Find("selected")?.gameObject;
             // The element's durability and quality parts mean nothing for a portal.
-            foreach (string HideAlways in new[] { "Durability", "QualityLevel" })
+            foreach (string partName in new[] { "Durability", "QualityLevel" })
             {
-                Transform part = row.Go.transform.Find(HideAlways);
+                Transform part = row.Go.transform.Find(partName);
                 if (part) part.gameObject.SetActive(false);
             }
         }
@@ -724,11 +724,11 @@ internal static class ListWindow
 
         // All three sort labels are passed along, so the button fits the longest of them.
         string sort = pad ? Pad.Glyph("JoyButtonX") + " " : "";
-        string[] SortLabels =
+        string[] sortLabels =
         {
             sort + Texts.T("sort_name"), sort + Texts.T("sort_nearest"), sort + Texts.T("sort_farthest"),
         };
-        Ui.SetLabel(sortButton, SortLabels[(int)Plugin.SortBy.Value], SortLabels);
+        Ui.SetLabel(sortButton, sortLabels[(int)Plugin.SortBy.Value], sortLabels);
         mapButton.gameObject.SetActive(MapAvailable);
         string map = pad ? Pad.Glyph("JoyMap") + " " + Texts.T("map_view") : Texts.T("map_view") + " (Tab)";
         string close = pad ? Pad.Glyph("JoyButtonB") + " " + Texts.T("close") : Texts.T("close") + " (Esc)";
@@ -779,13 +779,12 @@ internal static class ListWindow
             row.Star.color = selectedRow ? Color.white : starred ? Ui.Orange : new Color(Ui.Dim.r, Ui.Dim.g, Ui.Dim.b, 0.7f);
             row.Distance.color = selectedRow ? Color.white : Ui.Dim;
             // The crossed-out sign shows on the selected row, and on every row of the Ignored tab.
-            bool deleted = tab == ListTab.Ignored;
-            row.Ignore.gameObject.SetActive(selectedRow || deleted);
-            row.Ignore.color = deleted ? Ui.Orange : selectedRow ? Color.white : Ui.Dim;
-            // This local shadows the field; here it means the rename pencil is shown, on the
-            // selected row and only with the mouse.
-            bool renaming = selectedRow && !pad;
-            if (row.Rename.gameObject.activeSelf != renaming) row.Rename.gameObject.SetActive(renaming);
+            bool ignoredTab = tab == ListTab.Ignored;
+            row.Ignore.gameObject.SetActive(selectedRow || ignoredTab);
+            row.Ignore.color = ignoredTab ? Ui.Orange : selectedRow ? Color.white : Ui.Dim;
+            // The rename pencil shows on the selected row, and only with the mouse.
+            bool showRename = selectedRow && !pad;
+            if (row.Rename.gameObject.activeSelf != showRename) row.Rename.gameObject.SetActive(showRename);
             if (row.Selected && row.Selected.activeSelf != selectedRow) row.Selected.SetActive(selectedRow);
             HoverLook(row, !pad);
         }

@@ -135,11 +135,11 @@ namespace ClientPortals
         private static void SwitchToList()
         {
             // Close clears source, so the portal is copied before closing.
-            TeleportWorld board = source;
-            string word = search;
+            TeleportWorld portal = source;
+            string filter = search;
             Close();
             Journal.LastViewMap = false;
-            ListWindow.Open(board, word, false, true);
+            ListWindow.Open(portal, filter, false, true);
         }
 
 
@@ -450,10 +450,10 @@ namespace ClientPortals
                 if (confirmed && search.Trim().Length > 0)
                 {
                     List<PortalEntry> list = PortalWorld.DestinationsFrom(PortalWorld.PositionOf(source), ListTab.All, search, out _);
-                    TeleportWorld board = source;
+                    TeleportWorld portal = source;
                     // With no match nothing happens and the picker stays open.
-                    if (list.Count == 1) { Close(); Travel.Go(board, list[0]); }
-                    else if (list.Count > 1) { string word = search; Close(); ListWindow.Open(board, word, true, true); }
+                    if (list.Count == 1) { Close(); Travel.Go(portal, list[0]); }
+                    else if (list.Count > 1) { string filter = search; Close(); ListWindow.Open(portal, filter, true, true); }
                 }
                 return;
             }
@@ -608,7 +608,7 @@ namespace ClientPortals
         private static void PlaceLabel(Marker mark)
         {
             Rect view = WorldRect(Minimap.instance.m_mapImageLarge.rectTransform);
-            Rect out_ = WorldRect(bar);
+            Rect barRect = WorldRect(bar);
             float gap = mark.Rt.rect.height * mark.Rt.lossyScale.y * 0.75f;
             float height = label.rect.height * label.lossyScale.y, width = label.rect.width * label.lossyScale.x;
             Vector3 pos = mark.Rt.position;
@@ -619,7 +619,7 @@ namespace ClientPortals
             Rect below = new Rect(x - width / 2f, pos.y - gap - height, width, height);
             // The label goes below the badge only when above is blocked by the bar or the top edge
             // and below is clear. Otherwise it stays above, even if it overlaps.
-            bool atTop = (above.Overlaps(out_) || above.yMax > view.yMax) && !below.Overlaps(out_);
+            bool atTop = (above.Overlaps(barRect) || above.yMax > view.yMax) && !below.Overlaps(barRect);
             label.pivot = new Vector2(0.5f, atTop ? 1f : 0f);
             label.position = new Vector3(x, pos.y + (atTop ? -gap : gap), pos.z);
         }
@@ -895,11 +895,11 @@ namespace ClientPortals
         {
             if (hovered < 0) return;
             PortalEntry entry = markers[hovered].Entry;
-            TeleportWorld board = source;
+            TeleportWorld portal = source;
             // The picker is closed before travelling, and the portal is copied first because Close
             // clears it.
             Close();
-            Travel.Go(board, entry);
+            Travel.Go(portal, entry);
         }
 
 

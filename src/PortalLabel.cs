@@ -159,17 +159,17 @@ internal sealed class PortalLabel : MonoBehaviour
 
 		// Font and size are only applied when they change.
 		var nameFont = PortalLabels.FontName.Value;
-		var size2 = PortalLabels.FontSize.Value;
-		if (nameFont != fontName || size2 != fontSize)
+		var newFontSize = PortalLabels.FontSize.Value;
+		if (nameFont != fontName || newFontSize != fontSize)
 		{
 			fontName = nameFont;
-			fontSize = size2;
+			fontSize = newFontSize;
 			var named = PortalLabels.ResolveFont(nameFont);
 			// If the font name does not resolve, only the size is applied and the current font
 			// stays.
 			foreach (var child in new[] { outline[0], outline[1], outline[2], outline[3], front })
 			{
-				child.fontSize = size2;
+				child.fontSize = newFontSize;
 				if (!named) continue;
 				child.font = named;
 				child.GetComponent<MeshRenderer>().sharedMaterial = named.material;

@@ -114,7 +114,7 @@ namespace ClientPortals
 
                 // If this portal never delivered, we need to know our way back while we still
                 // know where we are.
-                var here = from.transform.rotation;
+                var facing = from.transform.rotation;
                 // HomeExit is computed now, from the departure portal, because CheckDestination
                 // may need it after the player has left this area.
                 trip = new Trip
@@ -123,8 +123,8 @@ namespace ClientPortals
                     Name = entry.Name,
                     Position = portal,
                     ExitDistance = from.m_exitDistance,
-                    HomeExit = Exit(PortalWorld.PositionOf(from), here, from.m_exitDistance),
-                    HomeRotation = here,
+                    HomeExit = Exit(PortalWorld.PositionOf(from), facing, from.m_exitDistance),
+                    HomeRotation = facing,
                     Started = Time.time,
                 };
 

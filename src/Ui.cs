@@ -583,26 +583,26 @@ internal static class Ui
 	private static float CheckDistance(Vector2 p, float half)
 	{
 		// An 8 pixel margin, with the stroke half-width then taken off each segment.
-		float half2 = half - 8f;
+		float extent = half - 8f;
 		float Segment(Vector2 from, Vector2 to)
 		{
 			Vector2 d = to - from;
 			float t = Mathf.Clamp01(Vector2.Dot(p - from, d) / d.sqrMagnitude);
 			return (p - (from + d * t)).magnitude - 3.6f;
 		}
-		var corner = new Vector2(-0.75f * half2, 0.05f * half2);
-		var bend = new Vector2(-0.2f * half2, -0.55f * half2);
-		var tip = new Vector2(0.8f * half2, 0.6f * half2);
+		var corner = new Vector2(-0.75f * extent, 0.05f * extent);
+		var bend = new Vector2(-0.2f * extent, -0.55f * extent);
+		var tip = new Vector2(0.8f * extent, 0.6f * extent);
 		return Mathf.Min(Segment(corner, bend), Segment(bend, tip));
 	}
 
 	private static float CrossDistance(Vector2 p, float half)
 	{
-		float half2 = half - 8f;
+		float extent = half - 8f;
 		float Bar(Vector2 d)
 		{
 			// Clamping t keeps each bar a finite diagonal segment, giving capsule-ended strokes.
-			float t = Mathf.Clamp(Vector2.Dot(p, d), -half2, half2);
+			float t = Mathf.Clamp(Vector2.Dot(p, d), -extent, extent);
 			return (p - d * t).magnitude - 3.2f;
 		}
 		return Mathf.Min(Bar(new Vector2(1, 1).normalized), Bar(new Vector2(1, -1).normalized));
