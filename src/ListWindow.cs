@@ -477,9 +477,9 @@ internal static class ListWindow
         if (index < 0 || index >= rows.Count || !source) return;
         PortalEntry dest = rows[index];
         // source is copied first because Close sets it to null before the travel call.
-        TeleportWorld src = source;
+        TeleportWorld portal = source;
         Close();
-        Travel.Go(src, dest);
+        Travel.Go(portal, dest);
     }
 
     ////// the button to the pin map ////////
@@ -492,10 +492,10 @@ internal static class ListWindow
         if (!MapAvailable || !source) return;
         // The portal and the filter are taken before Close clears source, and are handed to the
         // map picker.
-        TeleportWorld was = source; string filter = search;
+        TeleportWorld portal = source; string filter = search;
         Close();
         Journal.LastViewMap = true;
-        MapPicker.Open(was, filter);
+        MapPicker.Open(portal, filter);
     }
 
     ////// keyboard ////////

@@ -368,16 +368,16 @@ namespace ClientPortals
             {
                 // The map left large mode by some other means. Close is not used because it would
                 // set the mode again; source is copied first so the list can still reopen on it.
-                TeleportWorld heading = source;
+                TeleportWorld portal = source;
                 source = null;
                 ListenToTyping(false);
                 Show(false);
                 SetAsideMapControls(map, false);
                 HidePins(map, false);
-                if (backToList && heading)
+                if (backToList && portal)
                 {
                     Journal.LastViewMap = false;
-                    ListWindow.Open(heading, search, false, true);
+                    ListWindow.Open(portal, search, false, true);
                 }
                 return;
             }
